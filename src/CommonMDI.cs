@@ -85,8 +85,8 @@ namespace PublicLib
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // if Custom MDI Child form
-            if (this.Parent != null) return base.ProcessCmdKey(ref msg, keyData);
+            // if Custom MDI Child form (embedded in a panel, not a real MDI child)
+            if (this.Parent != null && !this.IsMdiChild) return base.ProcessCmdKey(ref msg, keyData);
 
             // Each mapped key runs its action and returns true so the key is not processed
             // further; Ctrl+F4 closes only this form.

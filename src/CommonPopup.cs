@@ -38,13 +38,13 @@ namespace PublicLib
         #endregion Component Designer generated code
 
         /// <summary>
-        /// Layouts are looked up using the concrete form type name as both keys, so each derived
-        /// popup keeps its own saved layouts.
+        /// Layouts are looked up under the popup's namespace and form Name, the keys the grid menu's
+        /// save writes them under, so each derived popup keeps its own saved layouts.
         /// </summary>
         public void setPopupInitial()
         {
             // Layout 조회
-            DataTable _dataTable = ConstClass._MAIN.loadLayout(GetType().Name, GetType().Name);
+            DataTable _dataTable = ConstClass._MAIN.loadLayout(GetType().Namespace, Name);
             if (_dataTable != null)
             {
                 // Grid명, Layout의 Object            

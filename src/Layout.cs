@@ -127,7 +127,7 @@ namespace PublicLib
 
             var sBuilder = new StringBuilder(input.Length * 2);
 
-            for (int i = 0; i < input.Length - 1; i++)
+            for (int i = 0; i < input.Length; i++)
             {
                 sBuilder.Append(input[i].ToString("X2"));
             }
