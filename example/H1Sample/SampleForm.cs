@@ -81,9 +81,9 @@ namespace H1Sample
             DataRow row = gridView_MAIN.GetFocusedDataRow();
             if (row == null) return;
             DataRowView view = m_Table.DefaultView[m_Table.Rows.IndexOf(row)];
-            textEdit_ITEM_NM.DataBindings.Add("EditValue", view, "ITEM_NM");
-            textEdit_POST_NO.DataBindings.Add("EditValue", view, "POST_NO");
-            textEdit_ADDR1.DataBindings.Add("EditValue", view, "ADDR1");
+            textEdit_ITEM_NM.DataBindings.Add("EditValue", view, "ITEM_NM", false, DataSourceUpdateMode.OnPropertyChanged);
+            textEdit_POST_NO.DataBindings.Add("EditValue", view, "POST_NO", false, DataSourceUpdateMode.OnPropertyChanged);
+            textEdit_ADDR1.DataBindings.Add("EditValue", view, "ADDR1", false, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         public override void searchProc()

@@ -55,7 +55,7 @@ namespace DevExpress.XtraGrid
         internal List<GridColumn> m_Shown = new List<GridColumn>();
         BaseView m_MainView;
         object m_DataSource;
-        bool m_InSync, m_SyncPending, m_WasCurrent;
+        bool m_InSync, m_SyncPending;
         int m_EditRow;
         GridColumn m_EditCol;
 
@@ -127,7 +127,7 @@ namespace DevExpress.XtraGrid
                 Subscribe(false);
                 m_DataSource = value;
                 Subscribe(true);
-                foreach (BaseView v in Views) if (v is GridView) { ((GridView)v).m_Focused = 0; ((GridView)v).OnDataChanged(); }
+                foreach (BaseView v in Views) if (v is GridView) { ((GridView)v).m_Focused = 0; ((GridView)v).m_ColumnsDirty = true; ((GridView)v).OnDataChanged(); }
                 SyncNow(View);
             }
         }
@@ -165,7 +165,11 @@ namespace DevExpress.XtraGrid
         {
             if (v == null || v != m_MainView || !IsHandleCreated || m_SyncPending || IsDisposed) return;
             m_SyncPending = true;
-            BeginInvoke((Action)(() => { m_SyncPending = false; if (!IsDisposed) SyncNow(View); }));
+            BeginInvoke((Action)(() =>
+            {
+                m_SyncPending = false;
+                try { if (!IsDisposed) SyncNow(View); } catch (Exception ex) { Console.Error.WriteLine("GRIDSYNC " + ex); }
+            }));
         }
 
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); SyncNow(View); }
@@ -182,7 +186,7 @@ namespace DevExpress.XtraGrid
                 bool rowsChanged = v.m_RowsDirty;
                 if ((rowsChanged || v.m_ColumnsDirty) && v.m_Editor != null) HideCellEditor(v, true);
                 List<KeyValuePair<DataRow, GridColumn>> keep = rowsChanged && v.OptionsSelection.MultiSelect && v.m_Rows.Count == m_Dgv.RowCount
-                    ? SelectedCellList().Select(p => new KeyValuePair<DataRow, GridColumn>(v.m_Rows[p.Key], p.Value)).ToList() : null;
+                    ? SelectedCellList(true).Select(p => new KeyValuePair<DataRow, GridColumn>(v.m_Rows[p.Key], p.Value)).ToList() : null;
                 v.EnsureRows();
                 m_GroupPanel.Visible = v.OptionsView.ShowGroupPanel;
                 m_GroupPanel.Text = v.GroupCount == 0 ? GridLocalizer.Get(GridStringId.GroupPanelText)
@@ -226,6 +230,7 @@ namespace DevExpress.XtraGrid
                         else if (c >= 0 && c < m_Dgv.Columns.Count) m_Dgv[c, r].Selected = true;
                     }
                 }
+                if (rowsChanged && m_Dgv.SelectedCells.Count == 0 && m_Dgv.CurrentCell != null) m_Dgv.CurrentCell.Selected = true;
                 if (v.m_TopRequest >= 0) { SetTopRow(v.m_TopRequest); }
             }
             finally { m_InSync = false; }
@@ -233,6 +238,7 @@ namespace DevExpress.XtraGrid
             m_Footer.Invalidate();
             m_BandStrip.Invalidate();
             LayoutFilterBoxes();
+            (v.CustomizationForm?.Tag as Action)?.Invoke();
         }
 
         void RebuildColumns(GridView v)
@@ -426,6 +432,7 @@ namespace DevExpress.XtraGrid
         internal void OnDgvCurrentCellChanged()
         {
             GridView v = View;
+            m_FocusStamp++;
             if (v == null || m_InSync || m_Dgv.CurrentCell == null) return;
             int prev = v.m_Focused;
             v.m_Focused = m_Dgv.CurrentCell.RowIndex;
@@ -445,22 +452,22 @@ namespace DevExpress.XtraGrid
 
         bool RowsInSync { get { GridView v = View; return v != null && !v.m_RowsDirty && m_Dgv.RowCount == v.m_Rows.Count && m_Dgv.Columns.Count == m_Shown.Count; } }
 
-        internal int[] SelectedRowHandles()
+        internal int[] SelectedRowHandles(bool anyState = false)
         {
-            if (!RowsInSync) return new int[0];
+            if (!anyState && !RowsInSync) return new int[0];
             IEnumerable<int> rows = m_Dgv.SelectionMode == DataGridViewSelectionMode.FullRowSelect
                 ? m_Dgv.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)
                 : m_Dgv.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex);
             return rows.Where(r => r >= 0).Distinct().OrderBy(r => r).ToArray();
         }
 
-        internal List<KeyValuePair<int, GridColumn>> SelectedCellList()
+        internal List<KeyValuePair<int, GridColumn>> SelectedCellList(bool anyState = false)
         {
             List<KeyValuePair<int, GridColumn>> list = new List<KeyValuePair<int, GridColumn>>();
-            if (!RowsInSync) return list;
+            if (!anyState && !RowsInSync) return list;
             if (m_Dgv.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
             {
-                foreach (int r in SelectedRowHandles()) foreach (GridColumn c in m_Shown) list.Add(new KeyValuePair<int, GridColumn>(r, c));
+                foreach (int r in SelectedRowHandles(anyState)) foreach (GridColumn c in m_Shown) list.Add(new KeyValuePair<int, GridColumn>(r, c));
             }
             else
             {
@@ -554,10 +561,12 @@ namespace DevExpress.XtraGrid
         #endregion
 
         #region input from the DataGridView
-        internal void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+        int m_FocusStamp, m_DownStamp;
+        /// <summary>Before the DataGridView handles a press: closes the editor and notes the focus, so a click can tell whether its cell was already focused.</summary>
+        internal void OnDgvMouseDown()
         {
             GridView v = View;
-            m_WasCurrent = m_Dgv.CurrentCell != null && m_Dgv.CurrentCell.RowIndex == e.RowIndex && m_Dgv.CurrentCell.ColumnIndex == e.ColumnIndex;
+            m_DownStamp = m_FocusStamp;
             if (v?.m_Editor != null) HideCellEditor(v, true);
         }
 
@@ -572,7 +581,6 @@ namespace DevExpress.XtraGrid
                 ColumnSortOrder next = c.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
                 if ((ModifierKeys & Keys.Shift) == 0) foreach (GridColumn o in v.m_SortList.ToList()) if (o != c) o.SortOrder = ColumnSortOrder.None;
                 c.SortOrder = next;
-                if (CustomizationFormOpen(v)) DoDragDrop(c, DragDropEffects.Move);
                 return;
             }
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.ColumnIndex >= m_Shown.Count) return;
@@ -580,10 +588,20 @@ namespace DevExpress.XtraGrid
             v.RaiseClick();
             if (!v.IsEditableColumn(col)) return;
             if (GridView.IsCheckColumn(col, SourceTable)) ToggleCheck(v, e.RowIndex, col);
-            else if (v.OptionsBehavior.EditorShowMode != EditorShowMode.Default || m_WasCurrent) ShowCellEditor(v, null);
+            else if ((ModifierKeys & (Keys.Shift | Keys.Control)) == 0 && (v.OptionsBehavior.EditorShowMode != EditorShowMode.Default || m_DownStamp == m_FocusStamp)) ShowCellEditor(v, null);
         }
 
-        static bool CustomizationFormOpen(GridView v) { return v.CustomizationForm != null && v.CustomizationForm.Visible; }
+        /// <summary>While the column chooser is open, a header dragged onto it hides that column.</summary>
+        internal void OnDgvMouseMove(MouseEventArgs e, Point down)
+        {
+            GridView v = View;
+            if (v == null || e.Button != MouseButtons.Left || v.CustomizationForm == null || !v.CustomizationForm.Visible) return;
+            if (Math.Abs(e.X - down.X) + Math.Abs(e.Y - down.Y) < 8) return;
+            DataGridView.HitTestInfo h = m_Dgv.HitTest(down.X, down.Y);
+            if (h.Type == DataGridViewHitTestType.ColumnHeader && h.ColumnIndex >= 0 && h.ColumnIndex < m_Shown.Count) m_Dgv.DoDragDrop(m_Shown[h.ColumnIndex], DragDropEffects.Move);
+        }
+
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); m_Dgv.Focus(); }
 
         internal void OnCellDoubleClick(DataGridViewCellEventArgs e)
         {
@@ -777,7 +795,6 @@ namespace DevExpress.XtraGrid
             CellValueNeeded += OnValueNeeded;
             CellFormatting += OnFormatting;
             CurrentCellChanged += (s, e) => m_Owner.OnDgvCurrentCellChanged();
-            CellMouseDown += (s, e) => { if (e.Button == MouseButtons.Left) m_Owner.OnCellMouseDown(e); };
             CellMouseClick += (s, e) => m_Owner.OnCellMouseClick(e);
             CellDoubleClick += (s, e) => m_Owner.OnCellDoubleClick(e);
             DoubleClick += (s, e) => m_Owner.View?.RaiseDoubleClick();
@@ -815,6 +832,10 @@ namespace DevExpress.XtraGrid
             if (keyData == Keys.Enter) { m_Owner.OnEnterKey(); return true; }
             return base.ProcessCmdKey(ref msg, keyData);
         }
+
+        Point m_Down;
+        protected override void OnMouseDown(MouseEventArgs e) { m_Down = e.Location; m_Owner.OnDgvMouseDown(); base.OnMouseDown(e); }
+        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); m_Owner.OnDgvMouseMove(e, m_Down); }
 
         protected override void OnMouseWheel(MouseEventArgs e)
         {
@@ -871,7 +892,7 @@ namespace DevExpress.XtraGrid
             Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };
             Panel2 = new SplitGroupPanel { Visible = false };
             m_Splitter.Visible = false;
-            Button close = new Button { Text = "×", Dock = DockStyle.Top, Height = 20, FlatStyle = FlatStyle.Flat };
+            Button close = new Button { Text = "X", Dock = DockStyle.Top, Height = 20, FlatStyle = FlatStyle.Flat };
             close.Click += (s, e) => HideSplitView();
             Panel2.Controls.Add(close);
             Controls.Add(Panel1); Controls.Add(m_Splitter); Controls.Add(Panel2);
@@ -926,6 +947,12 @@ namespace DevExpress.XtraGrid
                 n.VisibleIndex = c.VisibleIndex;
                 n.SortOrder = c.SortOrder;
             }
+            foreach (GridColumn c in src.Columns)
+            {
+                GridColumn n = view.Columns[c.FieldName];
+                n.SummaryItem.SummaryType = c.SummaryItem.SummaryType; n.SummaryItem.DisplayFormat = c.SummaryItem.DisplayFormat;
+            }
+            view.OptionsView.ShowFooter = src.OptionsView.ShowFooter;
             view.OptionsBehavior.Editable = src.OptionsBehavior.Editable;
             view.OptionsView.ShowGroupPanel = false;
             view.OptionsView.ColumnAutoWidth = src.OptionsView.ColumnAutoWidth;

@@ -80,6 +80,7 @@ namespace DevExpress.XtraGrid
                 if (bv != null) foreach (GridBand b in bv.Bands) if (!b.Visible && b.OptionsBand.ShowInCustomizationForm) bands.Items.Add(b);
             };
             fill();
+            f.Tag = fill;
             f.Activated += (s, e) => fill();
             columns.DoubleClick += (s, e) => { GridColumn c = columns.SelectedItem as GridColumn; if (c != null) { c.Visible = true; fill(); } };
             bands.DoubleClick += (s, e) => { GridBand b = bands.SelectedItem as GridBand; if (b != null) { b.Visible = true; fill(); } };

@@ -478,7 +478,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public GridColumn FocusedColumn
         {
-            get { if (m_FocusedColumn == null || !Columns.Contains(m_FocusedColumn)) m_FocusedColumn = VisibleColumnList().FirstOrDefault(); return m_FocusedColumn; }
+            get { List<GridColumn> shown = VisibleColumnList(); if (m_FocusedColumn == null || (!shown.Contains(m_FocusedColumn) && shown.Count > 0)) m_FocusedColumn = shown.FirstOrDefault(); return m_FocusedColumn; }
             set { m_FocusedColumn = value; GridControl?.PushFocus(this, false); }
         }
 

@@ -41,7 +41,7 @@ namespace PublicLib.Tests
                     if (f == null) return;
                     var step = m_Steps.Dequeue();
                     Seen.Add(step.Key);
-                    step.Value(f);
+                    f.BeginInvoke(step.Value, f);             // after the tick: a timer does not tick again inside its own handler
                 };
                 m_Timer.Start();
             }
@@ -65,16 +65,31 @@ namespace PublicLib.Tests
 
         static IEnumerable<Control> All(Control c) { return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All)); }
         static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o); }
-        static void Click(object form, string button) { Field<Button>(form, button).PerformClick(); }
+        // A mouse click: the preview's buttons have AllowFocus = false, which makes PerformClick do nothing.
+        static void Click(object form, string button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<Button>(form, button), new object[] { EventArgs.Empty });
+        }
 
-        // Runs a UI test body on its own thread, failing rather than hanging the run.
+        // Runs UI test bodies on one long-lived UI thread, failing rather than hanging the run. One thread,
+        // because Mono's WindowsFormsSynchronizationContext posts every completion (e.g. SmtpClient's
+        // SendCompleted) to the single thread that first used it.
+        static readonly System.Collections.Concurrent.BlockingCollection<Action> s_UiWork = StartUiThread();
+        static System.Collections.Concurrent.BlockingCollection<Action> StartUiThread()
+        {
+            var work = new System.Collections.Concurrent.BlockingCollection<Action>();
+            var t = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            return work;
+        }
+
         static void Ui(Action body)
         {
             Exception error = null;
-            var t = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(90000), "UI test timed out");
+            var done = new ManualResetEventSlim();
+            s_UiWork.Add(() => { try { body(); } catch (Exception e) { error = e; } finally { done.Set(); } });
+            Assert.True(done.Wait(90000), "UI test timed out");
             if (error != null) throw new Exception(error.Message, error);
         }
 
