@@ -196,22 +196,28 @@ namespace PublicLib.Tests
         }
     }
 
-    /// <summary>Mono의 MessageBox는 Form이므로, 열리면 이름이 맞는 버튼을 눌러 답한다.</summary>
+    /// <summary>Mono의 MessageBox는 Form이므로, 열리면 이름이 맞는 버튼을 눌러 답하고 그 글을 돌려준다 (없으면 null).</summary>
     internal static class Dialogs
     {
-        public static void Answer(string button, Action action)
+        public static string Answer(string button, Action action) { return Answer(button, () => { action(); return true; }); }
+
+        public static string Answer(string button, Func<bool> action)
         {
+            string text = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     Button b = f.Controls.OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == button);
-                    if (b != null) b.PerformClick();
+                    if (b == null) continue;
+                    text += string.Join("\n", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f)));
+                    b.PerformClick();
                 }
             };
             timer.Start();
             try { action(); } finally { timer.Dispose(); }
+            return text;
         }
     }
 }
