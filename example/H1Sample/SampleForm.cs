@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -35,6 +36,7 @@ namespace H1Sample
         public SimpleButton simpleButton_MULTI;
         public DataTable m_Table;
         public DataTable m_DeptTable;
+        BindingSource m_Binding;
 
         public SampleForm()
         {
@@ -75,15 +77,28 @@ namespace H1Sample
             return preview.m_SendType;
         }
 
+        // 편집기를 포커스 행에 바인딩한다. Mono에서는 지운 바인딩도 편집기에 남아 값을 쓰므로,
+        // 이전 행의 원본을 끊어 남은 바인딩이 다른 행에 쓰지 못하게 한다.
+        void UnbindEditors()
+        {
+            if (m_Binding == null) return;
+            // 값이 실제로 바뀐 행만 편집을 확정한다 (바인딩이 같은 값을 다시 쓴 행은 변경으로 남기지 않는다)
+            DataRowView view = m_Binding.Current as DataRowView;
+            if (view != null && view.Row.HasVersion(DataRowVersion.Proposed) && m_Table.Columns.Cast<DataColumn>().Any(c => !Equals(view.Row[c, DataRowVersion.Current], view.Row[c, DataRowVersion.Proposed]))) m_Binding.EndEdit();
+            else m_Binding.CancelEdit();
+            m_Binding.DataSource = null;
+        }
+
         void BindEditors()
         {
+            UnbindEditors();
             ClearBinding(false, panelControl_EDIT);
             DataRow row = gridView_MAIN.GetFocusedDataRow();
             if (row == null) return;
-            DataRowView view = m_Table.DefaultView[m_Table.Rows.IndexOf(row)];
-            textEdit_ITEM_NM.DataBindings.Add("EditValue", view, "ITEM_NM", false, DataSourceUpdateMode.OnPropertyChanged);
-            textEdit_POST_NO.DataBindings.Add("EditValue", view, "POST_NO", false, DataSourceUpdateMode.OnPropertyChanged);
-            textEdit_ADDR1.DataBindings.Add("EditValue", view, "ADDR1", false, DataSourceUpdateMode.OnPropertyChanged);
+            m_Binding = new BindingSource(m_Table.DefaultView[m_Table.Rows.IndexOf(row)], null);
+            textEdit_ITEM_NM.DataBindings.Add("EditValue", m_Binding, "ITEM_NM");
+            textEdit_POST_NO.DataBindings.Add("EditValue", m_Binding, "POST_NO");
+            textEdit_ADDR1.DataBindings.Add("EditValue", m_Binding, "ADDR1");
         }
 
         public override void searchProc()
@@ -117,6 +132,7 @@ namespace H1Sample
         public override void newProc()
         {
             if (m_Table == null) return;
+            UnbindEditors();
             ClearBinding(true);
             m_Table.Rows.Add("N", "", 0, 0m, DateTime.Today, "", "");
             gridView_MAIN.FocusedRowHandle = gridView_MAIN.RowCount - 1;

@@ -798,7 +798,7 @@ namespace DevExpress.XtraGrid
             CellMouseClick += (s, e) => m_Owner.OnCellMouseClick(e);
             CellDoubleClick += (s, e) => m_Owner.OnCellDoubleClick(e);
             DoubleClick += (s, e) => m_Owner.View?.RaiseDoubleClick();
-            MouseDown += (s, e) => { m_Owner.View?.RaiseMouse(e, true); if (e.Button == MouseButtons.Right) m_Owner.OnDgvRightDown(e.Location); };
+            MouseDown += (s, e) => m_Owner.View?.RaiseMouse(e, true);
             MouseUp += (s, e) => { m_Owner.View?.RaiseMouse(e, false); if (e.Button == MouseButtons.Right) m_Owner.RaisePopup(new Point(e.X + Left, e.Y + Top)); };
             KeyPress += (s, e) => m_Owner.OnDgvKeyPress(e);
             KeyDown += (s, e) => m_Owner.OnDgvKeyDown(e);
@@ -834,7 +834,15 @@ namespace DevExpress.XtraGrid
         }
 
         Point m_Down;
-        protected override void OnMouseDown(MouseEventArgs e) { m_Down = e.Location; m_Owner.OnDgvMouseDown(); base.OnMouseDown(e); }
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            m_Down = e.Location;
+            m_Owner.OnDgvMouseDown();
+            // A right press only focuses what it hits and keeps a selection it falls in; Mono's
+            // DataGridView would select the pressed cell alone, so it does not get this press.
+            if (e.Button == MouseButtons.Right) { m_Owner.View?.RaiseMouse(e, true); m_Owner.OnDgvRightDown(e.Location); return; }
+            base.OnMouseDown(e);
+        }
         protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); m_Owner.OnDgvMouseMove(e, m_Down); }
 
         protected override void OnMouseWheel(MouseEventArgs e)
@@ -957,16 +965,17 @@ namespace DevExpress.XtraGrid
             view.OptionsView.ShowGroupPanel = false;
             view.OptionsView.ColumnAutoWidth = src.OptionsView.ColumnAutoWidth;
             view.OptionsSelection.MultiSelect = src.OptionsSelection.MultiSelect;
-            m_SplitGrid = new GridControl { Dock = DockStyle.Fill };
-            m_SplitGrid.MainView = view;
-            m_SplitGrid.DataSource = m_Grid.DataSource;
-            foreach (GridColumn c in src.m_GroupList) view.Columns[c.FieldName]?.Group();
-            Panel2.Controls.Add(m_SplitGrid);
-            m_SplitGrid.BringToFront();
             Panel2.Dock = m_Splitter.Dock = Horizontal ? DockStyle.Right : DockStyle.Bottom;
             if (Horizontal) Panel2.Width = ClientSize.Width / 2; else Panel2.Height = ClientSize.Height / 2;
             Panel2.Visible = m_Splitter.Visible = true;
             Panel1.BringToFront();
+            // The second grid is sized before it gets its rows, so Mono's DataGridView shows them from the first.
+            m_SplitGrid = new GridControl { Dock = DockStyle.Fill };
+            Panel2.Controls.Add(m_SplitGrid);
+            m_SplitGrid.BringToFront();
+            m_SplitGrid.MainView = view;
+            m_SplitGrid.DataSource = m_Grid.DataSource;
+            foreach (GridColumn c in src.m_GroupList) view.Columns[c.FieldName]?.Group();
         }
 
         public void HideSplitView()

@@ -15,7 +15,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraReports.UI;
-using PublicLib;
 using Xunit;
 
 namespace PublicLib.Tests
@@ -30,7 +29,6 @@ namespace PublicLib.Tests
         {
             readonly Queue<KeyValuePair<string, Action<Form>>> m_Steps = new Queue<KeyValuePair<string, Action<Form>>>();
             readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer { Interval = 100 };
-            public readonly List<string> Seen = new List<string>();
 
             public Script()
             {
@@ -40,7 +38,6 @@ namespace PublicLib.Tests
                     Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Text == m_Steps.Peek().Key);
                     if (f == null) return;
                     var step = m_Steps.Dequeue();
-                    Seen.Add(step.Key);
                     f.BeginInvoke(step.Value, f);             // after the tick: a timer does not tick again inside its own handler
                 };
                 m_Timer.Start();
@@ -71,26 +68,25 @@ namespace PublicLib.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<Button>(form, button), new object[] { EventArgs.Empty });
         }
 
-        // Runs UI test bodies on one long-lived UI thread, failing rather than hanging the run. One thread,
-        // because Mono's WindowsFormsSynchronizationContext posts every completion (e.g. SmtpClient's
-        // SendCompleted) to the single thread that first used it.
-        static readonly System.Collections.Concurrent.BlockingCollection<Action> s_UiWork = StartUiThread();
-        static System.Collections.Concurrent.BlockingCollection<Action> StartUiThread()
-        {
-            var work = new System.Collections.Concurrent.BlockingCollection<Action>();
-            var t = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            return work;
-        }
-
+        // Runs a UI test body on its own thread, failing rather than hanging the run.
         static void Ui(Action body)
         {
             Exception error = null;
-            var done = new ManualResetEventSlim();
-            s_UiWork.Add(() => { try { body(); } catch (Exception e) { error = e; } finally { done.Set(); } });
-            Assert.True(done.Wait(90000), "UI test timed out");
+            var t = new Thread(() => { try { body(); } catch (Exception e) { error = e; } }) { IsBackground = true };
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(90000), "UI test timed out");
             if (error != null) throw new Exception(error.Message, error);
+        }
+
+        // Mono's WindowsFormsSynchronizationContext posts every completion (SmtpClient's SendCompleted) through one
+        // static control made on the first thread that used it, maybe another test's: point it at this form meanwhile.
+        static void PostingTo(Control form, Action body)
+        {
+            FieldInfo f = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+            object old = f?.GetValue(null);
+            f?.SetValue(null, form);
+            try { body(); } finally { f?.SetValue(null, old); }
         }
 
         static DataTable Customers()
@@ -262,8 +258,7 @@ namespace PublicLib.Tests
                 CommonPreview preview = ReportPreview("Monthly report", true, false);
                 preview.Show();
                 var script = new Script().Then("메일 발송", FillMail).Answer("메일", DialogResult.OK);
-                Click(preview, "simpleButton_Mail");
-                script.WaitDone();
+                PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
                 Assert.Equal(Cursors.Arrow, preview.Cursor);
                 preview.Close();
             });
@@ -291,8 +286,7 @@ namespace PublicLib.Tests
                 CommonPreview preview = ReportPreview("Failing report", true, false);
                 preview.Show();
                 var script = new Script().Then("메일 발송", FillMail).Answer("Error", DialogResult.OK);
-                Click(preview, "simpleButton_Mail");
-                script.WaitDone();
+                PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
                 Assert.Equal(Cursors.Arrow, preview.Cursor);
                 preview.Close();
             });
