@@ -159,16 +159,16 @@ namespace PublicLib
             simpleButton_Fax.Visible = faxYN;
             if (mailYN && faxYN)
             {
-                simpleButton_Mail.Left = 615;
-                simpleButton_Fax.Left = 712;
+                simpleButton_Mail.Left = 717;
+                simpleButton_Fax.Left = 831;
             }
             else if (mailYN)
             {
-                simpleButton_Mail.Left = 615;
+                simpleButton_Mail.Left = 717;
             }
             else if (faxYN)
             {
-                simpleButton_Fax.Left = 615;
+                simpleButton_Fax.Left = 717;
             }
 
             //메일발송                

@@ -9,10 +9,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.Data;
@@ -727,52 +724,22 @@ namespace DevExpress.XtraGrid
         #endregion
 
         #region export
-        /// <summary>Writes the visible columns and the rows as shown to a real .xlsx (minimal SpreadsheetML).</summary>
+        /// <summary>Writes the visible columns and the rows as shown to a real .xlsx; numbers shown in their own format stay numbers.</summary>
         public void ExportToXlsx(string path)
         {
             GridView v = View;
             List<GridColumn> cols = v == null ? new List<GridColumn>() : v.VisibleColumnList();
-            StringBuilder sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>");
-            Func<int, string> colName = i => { string s = ""; for (i++; i > 0; i = (i - 1) / 26) s = (char)('A' + (i - 1) % 26) + s; return s; };
-            Action<int, List<object>> row = (n, cells) =>
-            {
-                sb.Append("<row r=\"").Append(n).Append("\">");
-                for (int i = 0; i < cells.Count; i++)
-                {
-                    string r = colName(i) + n;
-                    object x = cells[i];
-                    if (x is string) sb.Append("<c r=\"" + r + "\" t=\"inlineStr\"><is><t xml:space=\"preserve\">" + SecurityElement.Escape((string)x) + "</t></is></c>");
-                    else sb.Append("<c r=\"" + r + "\"><v>" + Convert.ToString(x, CultureInfo.InvariantCulture) + "</v></c>");
-                }
-                sb.Append("</row>");
-            };
-            row(1, cols.Select(c => (object)c.GetCaption()).ToList());
+            List<object[]> rows = new List<object[]> { cols.Select(c => (object)c.GetCaption()).ToArray() };
             for (int h = 0; v != null && h < v.RowCount; h++)
             {
-                List<object> cells = new List<object>();
-                foreach (GridColumn c in cols)
+                rows.Add(cols.Select(c =>
                 {
                     object raw = v.GetRowCellValue(h, c);
                     string text = v.GetRowCellDisplayText(h, c);
-                    bool number = raw != null && (raw is decimal || raw is double || raw is float || raw is int || raw is long || raw is short || raw is byte) && text == v.FormatValue(c, raw);
-                    cells.Add(number ? raw : text);
-                }
-                row(h + 2, cells);
+                    return (raw is decimal || raw is double || raw is float || raw is int || raw is long || raw is short || raw is byte) && text == v.FormatValue(c, raw) ? raw : text;
+                }).ToArray());
             }
-            sb.Append("</sheetData></worksheet>");
-            const string rel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
-            Dictionary<string, string> parts = new Dictionary<string, string>
-            {
-                { "[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>" },
-                { "_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"" + rel + "/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>" },
-                { "xl/workbook.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"" + rel + "\"><sheets><sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>" },
-                { "xl/_rels/workbook.xml.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"" + rel + "/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>" },
-                { "xl/worksheets/sheet1.xml", sb.ToString() },
-            };
-            using (FileStream fs = File.Create(path))
-            using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Create))
-                foreach (KeyValuePair<string, string> p in parts)
-                    using (StreamWriter w = new StreamWriter(zip.CreateEntry(p.Key).Open(), new UTF8Encoding(false))) w.Write(p.Value);
+            DevExpress.XtraPrinting.XlsxWriter.Write(path, rows);
         }
         #endregion
     }
