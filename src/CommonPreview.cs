@@ -159,16 +159,16 @@ namespace PublicLib
             simpleButton_Fax.Visible = faxYN;
             if (mailYN && faxYN)
             {
-                simpleButton_Mail.Left = 717;
-                simpleButton_Fax.Left = 831;
+                simpleButton_Mail.Left = simpleButton_PDF.Right + 6;
+                simpleButton_Fax.Left = simpleButton_Mail.Right + 8;
             }
             else if (mailYN)
             {
-                simpleButton_Mail.Left = 717;
+                simpleButton_Mail.Left = simpleButton_PDF.Right + 6;
             }
             else if (faxYN)
             {
-                simpleButton_Fax.Left = 717;
+                simpleButton_Fax.Left = simpleButton_PDF.Right + 6;
             }
 
             //메일발송                

@@ -4,6 +4,8 @@ using System;
 using System.ComponentModel;
 using System.Net;
 using System.Net.Mail;
+using System.Text;
+using System.Text.RegularExpressions;
 
 namespace AegisImplicitMail
 {
@@ -15,7 +17,15 @@ namespace AegisImplicitMail
     public class MimeMailAddress : MailAddress
     {
         public MimeMailAddress(string address) : base(address) { }
-        public MimeMailAddress(string address, string displayName) : base(address, displayName) { }
+        public MimeMailAddress(string address, string displayName) : base(address, Decode(displayName)) { }
+
+        // A display name already written as an RFC 2047 encoded word (=?utf-8?B?...?=) is decoded,
+        // because MailAddress encodes it again for the header.
+        static string Decode(string name)
+        {
+            Match m = Regex.Match(name ?? "", @"^=\?([^?]+)\?B\?([^?]*)\?=$", RegexOptions.IgnoreCase);
+            return m.Success ? Encoding.GetEncoding(m.Groups[1].Value).GetString(Convert.FromBase64String(m.Groups[2].Value)) : name;
+        }
     }
 
     public class MimeAttachment : Attachment
