@@ -927,6 +927,7 @@ namespace DevExpress.XtraGrid
                 GridColumn n = view.Columns[c.FieldName];
                 n.SummaryItem.SummaryType = c.SummaryItem.SummaryType; n.SummaryItem.DisplayFormat = c.SummaryItem.DisplayFormat;
             }
+            view.ShareCustomDrawCell(src);
             view.OptionsView.ShowFooter = src.OptionsView.ShowFooter;
             view.OptionsBehavior.Editable = src.OptionsBehavior.Editable;
             view.OptionsView.ShowGroupPanel = false;

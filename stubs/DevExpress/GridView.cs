@@ -200,6 +200,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event RowCellCustomDrawEventHandler CustomDrawCell;
+        /// <summary>A split view draws its cell texts with the handlers of the view it shows again.</summary>
+        internal void ShareCustomDrawCell(GridView from) { CustomDrawCell = from.CustomDrawCell; }
         public event RowCellStyleEventHandler RowCellStyle;
         public event CellValueChangedEventHandler CellValueChanging;
         public event CellValueChangedEventHandler CellValueChanged;
@@ -501,9 +503,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int SelectedRowsCount { get { return GetSelectedRows().Length; } }
 
         /// <summary>Selected cells: in row mode every shown cell of the selected rows.</summary>
+        /// <summary>The selected cells in cell-select mode; in row-select mode no cell is selected on its own.</summary>
         public GridCell[] GetSelectedCells()
         {
-            if (!OptionsSelection.MultiSelect || GridControl == null || GridControl.MainView != this) return new GridCell[0];
+            if (!OptionsSelection.MultiSelect || OptionsSelection.MultiSelectMode != GridMultiSelectMode.CellSelect || GridControl == null || GridControl.MainView != this) return new GridCell[0];
             return GridControl.SelectedCellList().Select(p => new GridCell(p.Key, p.Value)).ToArray();
         }
 

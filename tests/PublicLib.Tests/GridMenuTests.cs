@@ -208,8 +208,6 @@ namespace PublicLib.Tests
             Assert.Equal("공책", Clipboard.GetText());
             Assert.Equal("", View.GetRowCellDisplayText(1, View.Columns["ITEM_NM"]));
 
-            RightClick(Main, Hit.Cell, "ITEM_NM", 0);
-            Run(m_Form.m_MultiSelectNone);
             Assert.True(RightClick(Main, Hit.Cell, "ITEM_NM", 2)[m_Form.m_DataPaste].Enabled);
             Run(m_Form.m_DataPaste);
             Assert.Equal("공책", View.GetDataRow(2)["ITEM_NM"]);
