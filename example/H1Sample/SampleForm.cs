@@ -36,7 +36,7 @@ namespace H1Sample
         public SimpleButton simpleButton_MULTI;
         public DataTable m_Table;
         public DataTable m_DeptTable;
-        BindingSource m_Binding;
+        BindingSource m_EditBinding;
 
         public SampleForm()
         {
@@ -81,12 +81,12 @@ namespace H1Sample
         // 이전 행의 원본을 끊어 남은 바인딩이 다른 행에 쓰지 못하게 한다.
         void UnbindEditors()
         {
-            if (m_Binding == null) return;
+            if (m_EditBinding == null) return;
             // 값이 실제로 바뀐 행만 편집을 확정한다 (바인딩이 같은 값을 다시 쓴 행은 변경으로 남기지 않는다)
-            DataRowView view = m_Binding.Current as DataRowView;
-            if (view != null && view.Row.HasVersion(DataRowVersion.Proposed) && m_Table.Columns.Cast<DataColumn>().Any(c => !Equals(view.Row[c, DataRowVersion.Current], view.Row[c, DataRowVersion.Proposed]))) m_Binding.EndEdit();
-            else m_Binding.CancelEdit();
-            m_Binding.DataSource = null;
+            DataRowView view = m_EditBinding.Current as DataRowView;
+            if (view != null && view.Row.HasVersion(DataRowVersion.Proposed) && m_Table.Columns.Cast<DataColumn>().Any(c => !Equals(view.Row[c, DataRowVersion.Current], view.Row[c, DataRowVersion.Proposed]))) m_EditBinding.EndEdit();
+            else m_EditBinding.CancelEdit();
+            m_EditBinding.DataSource = null;
         }
 
         void BindEditors()
@@ -95,10 +95,10 @@ namespace H1Sample
             ClearBinding(false, panelControl_EDIT);
             DataRow row = gridView_MAIN.GetFocusedDataRow();
             if (row == null) return;
-            m_Binding = new BindingSource(m_Table.DefaultView[m_Table.Rows.IndexOf(row)], null);
-            textEdit_ITEM_NM.DataBindings.Add("EditValue", m_Binding, "ITEM_NM");
-            textEdit_POST_NO.DataBindings.Add("EditValue", m_Binding, "POST_NO");
-            textEdit_ADDR1.DataBindings.Add("EditValue", m_Binding, "ADDR1");
+            m_EditBinding = new BindingSource(m_Table.DefaultView[m_Table.Rows.IndexOf(row)], null);
+            textEdit_ITEM_NM.DataBindings.Add("EditValue", m_EditBinding, "ITEM_NM");
+            textEdit_POST_NO.DataBindings.Add("EditValue", m_EditBinding, "POST_NO");
+            textEdit_ADDR1.DataBindings.Add("EditValue", m_EditBinding, "ADDR1");
         }
 
         public override void searchProc()

@@ -37,7 +37,7 @@ namespace DevExpress.XtraEditors
     public class LabelControl : Label
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public new LabelAutoSizeMode AutoSizeMode { get; set; }
+        public LabelAutoSizeMode AutoSizeMode { get; set; }
     }
 
     public class SimpleButton : Button

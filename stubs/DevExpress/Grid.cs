@@ -95,10 +95,8 @@ namespace DevExpress.XtraGrid
         public ViewRepositoryCollection Views { get; private set; }
         public ViewRepositoryCollection ViewCollection { get { return Views; } }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
-        public PersistentRepository ExternalRepository { get; set; }
         public object MenuManager { get; set; }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-        public bool UseEmbeddedNavigator { get; set; }
         public BaseView FocusedView { get { return MainView; } set { } }
         public BaseView DefaultView { get { return MainView; } }
         internal GridView View { get { return m_MainView as GridView; } }
@@ -131,8 +129,6 @@ namespace DevExpress.XtraGrid
 
         public void BeginInit() { }
         public void EndInit() { ScheduleSync(View); }
-        public void RefreshDataSource() { foreach (BaseView v in Views) v.RefreshData(); }
-        public void ForceInitialize() { SyncNow(View); }
         #endregion
 
         #region data source events
@@ -891,7 +887,6 @@ namespace DevExpress.XtraGrid
             }
         }
 
-        public void Initialize() { }
         public void BeginInit() { }
         public void EndInit() { }
 

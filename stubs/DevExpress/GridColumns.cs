@@ -71,19 +71,15 @@ namespace DevExpress.XtraGrid.Columns
         public string Caption { get { return m_Caption; } set { m_Caption = value ?? ""; Changed(); } }
         /// <summary>The text the header shows: the caption, or the field name when it has none.</summary>
         public string GetCaption() { return string.IsNullOrEmpty(m_Caption) ? m_FieldName : m_Caption; }
-        public string ToolTip { get; set; }
         public int Width { get { return m_Width; } set { m_Width = Math.Max(4, value); Changed(); } }
         internal void SetWidthFromUser(int w) { m_Width = Math.Max(4, w); }
-        public int MinWidth { get; set; } = 10;
         public RepositoryItem ColumnEdit { get { return m_Edit; } set { m_Edit = value; Changed(); } }
-        public RepositoryItem RealColumnEdit { get { return m_Edit; } }
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public GridColumnSummaryItem SummaryItem { get; private set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public int AbsoluteIndex { get { return m_View == null ? -1 : m_View.Columns.IndexOf(this); } }
 
         public bool Visible
         {
@@ -163,7 +159,6 @@ namespace DevExpress.XtraGrid.Columns
 
         public void Group() { if (m_View != null && GroupIndex < 0) GroupIndex = m_View.m_GroupList.Count; }
         public void UnGroup() { GroupIndex = -1; }
-        public void BestFit() { m_View?.BestFitColumn(this); }
         public override string ToString() { return GetCaption(); }
     }
 
@@ -188,25 +183,10 @@ namespace DevExpress.XtraGrid.Columns
             return null;
         }
 
-        public GridColumn ColumnByFieldName(string fieldName) { return this[fieldName]; }
 
         public void AddRange(GridColumn[] columns) { foreach (GridColumn c in columns) Add(c); }
 
-        public GridColumn AddField(string fieldName)
-        {
-            GridColumn c = m_View.CreateColumn();
-            c.FieldName = fieldName;
-            Add(c);
-            return c;
-        }
 
-        public GridColumn AddVisible(string fieldName, string caption = null)
-        {
-            GridColumn c = AddField(fieldName);
-            if (caption != null) c.Caption = caption;
-            c.Visible = true;
-            return c;
-        }
 
         protected override void InsertItem(int index, GridColumn item)
         {
@@ -261,7 +241,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             }
         }
         public int RowIndex { get; set; }
-        public int ColVIndex { get { return VisibleIndex; } set { VisibleIndex = value; } }
     }
 
     public class BandedGridColumnCollection : GridColumnCollection
@@ -297,7 +276,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     {
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
-        public bool AllowHotTrack { get; set; } = true;
         public bool ShowInCustomizationForm { get; set; } = true;
         public bool FixedWidth { get; set; }
     }
@@ -358,7 +336,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
         public GridBand this[string name] { get { foreach (GridBand b in this) if (b.Name == name) return b; return null; } }
         public void AddRange(GridBand[] bands) { foreach (GridBand b in bands) Add(b); }
-        public GridBand AddBand(string caption) { GridBand b = new GridBand(); b.Caption = caption; Add(b); return b; }
 
         internal void MoveSilently(GridBand band, int visibleIndex)
         {

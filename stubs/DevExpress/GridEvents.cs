@@ -67,11 +67,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public DevExpress.XtraGrid.Views.BandedGrid.GridBand Band { get; set; }
         public bool InRowCell { get { return HitTest == GridHitTest.RowCell; } }
         public bool InRow { get { return HitTest == GridHitTest.RowCell || HitTest == GridHitTest.RowIndicator || HitTest == GridHitTest.Row; } }
-        public bool InColumn { get { return HitTest == GridHitTest.Column; } }
-        public bool InColumnPanel { get { return HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnPanel; } }
         public bool InFooter { get { return HitTest == GridHitTest.FixedFooter || HitTest == GridHitTest.Footer; } }
-        public bool InGroupPanel { get { return HitTest == GridHitTest.GroupPanel; } }
-        public bool IsValid { get { return HitTest != GridHitTest.None; } }
     }
 }
 

@@ -43,15 +43,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SaveLayoutToStream(Stream stream, OptionsLayoutBase options) { SaveLayoutToStream(stream); }
         public virtual void RestoreLayoutFromStream(Stream stream) { }
         public void RestoreLayoutFromStream(Stream stream, OptionsLayoutBase options) { RestoreLayoutFromStream(stream); }
-        public void SaveLayoutToXml(string path) { using (FileStream f = File.Create(path)) SaveLayoutToStream(f); }
-        public void RestoreLayoutFromXml(string path) { using (FileStream f = File.OpenRead(path)) RestoreLayoutFromStream(f); }
         public void Focus() { m_Grid?.Focus(); }
         public virtual void RefreshData() { }
         public virtual void ShowEditor() { }
         public virtual void HideEditor() { }
         public virtual void CloseEditor() { }
         public virtual bool PostEditor() { return true; }
-        public bool IsFocusedView { get { return m_Grid != null && m_Grid.FocusedView == this; } }
     }
 }
 
@@ -75,7 +72,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AutoPopulateColumns { get; set; } = true;
         public EditorShowMode EditorShowMode { get; set; } = EditorShowMode.Default;
         public GridEditingMode EditingMode { get; set; } = GridEditingMode.Default;
-        public bool AllowIncrementalSearch { get; set; }
     }
 
     public class GridOptionsView : ViewOptions
@@ -86,9 +82,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowFooter { get { return m_Footer; } set { Set(ref m_Footer, value); } }
         public bool ColumnAutoWidth { get { return m_Auto; } set { Set(ref m_Auto, value); } }
         public bool ShowIndicator { get { return m_Indicator; } set { Set(ref m_Indicator, value); } }
-        public bool ShowColumnHeaders { get; set; } = true;
-        public bool ShowGroupedColumns { get; set; } = true;
-        public bool EnableAppearanceEvenRow { get; set; }
     }
 
     public class GridOptionsSelection : ViewOptions
@@ -98,21 +91,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool MultiSelect { get { return m_Multi; } set { Set(ref m_Multi, value); } }
         public GridMultiSelectMode MultiSelectMode { get { return m_Mode; } set { Set(ref m_Mode, value); } }
         public bool EnableAppearanceFocusedCell { get { return m_Focused; } set { Set(ref m_Focused, value); } }
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
     }
 
     public class GridOptionsNavigation : ViewOptions
     {
         public bool EnterMoveNextColumn { get; set; }
-        public bool AutoMoveRowFocus { get; set; } = true;
     }
 
     public class ColumnViewOptionsFind : ViewOptions
     {
         bool m_Visible;
         public bool AlwaysVisible { get { return m_Visible; } set { Set(ref m_Visible, value); } }
-        public bool ShowFindButton { get; set; } = true;
-        public bool ShowClearButton { get; set; } = true;
     }
 
     public class GridOptionsEditForm : ViewOptions
@@ -120,14 +109,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DefaultBoolean ShowOnDoubleClick { get; set; } = DefaultBoolean.Default;
         public DefaultBoolean ShowOnEnterKey { get; set; } = DefaultBoolean.Default;
         public DefaultBoolean ShowOnF2Key { get; set; } = DefaultBoolean.Default;
-        public int EditFormColumnCount { get; set; } = 3;
     }
 
     public class GridOptionsCustomization : ViewOptions
     {
         bool m_Resize = true;
         public bool AllowColumnResizing { get { return m_Resize; } set { Set(ref m_Resize, value); } }
-        public bool AllowColumnMoving { get; set; } = true;
         public bool AllowSort { get; set; } = true;
         public bool AllowGroup { get; set; } = true;
         public bool AllowFilter { get; set; } = true;
@@ -149,10 +136,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject FocusedCell { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
-        public AppearanceObject FooterPanel { get; } = new AppearanceObject();
         public AppearanceObject GroupPanel { get; } = new AppearanceObject();
         public AppearanceObject BandPanel { get; } = new AppearanceObject();
     }
@@ -196,7 +179,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public int ColumnPanelRowHeight { get; set; } = -1;
         public int RowHeight { get; set; } = -1;
-        public int FooterPanelHeight { get; set; } = -1;
 
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event RowCellCustomDrawEventHandler CustomDrawCell;
@@ -224,9 +206,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public override void RefreshData() { OnDataChanged(); }
         public void BeginDataUpdate() { m_Update++; }
         public void EndDataUpdate() { if (m_Update > 0) m_Update--; if (m_Update == 0) { m_RowsDirty |= m_DataPending; m_DataPending = false; GridControl?.SyncNow(this); } }
-        public void BeginUpdate() { BeginDataUpdate(); }
-        public void EndUpdate() { EndDataUpdate(); }
-        public void LayoutChanged() { OnLayoutChanged(true); }
         #endregion
 
         #region rows
@@ -307,19 +286,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public int RowCount { get { EnsureRows(); return m_Rows.Count; } }
-        public int DataRowCount { get { return RowCount; } }
-        public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < RowCount; }
         public DataRow GetDataRow(int rowHandle) { EnsureRows(); return rowHandle >= 0 && rowHandle < m_Rows.Count ? m_Rows[rowHandle] : null; }
         public DataRow GetFocusedDataRow() { return GetDataRow(FocusedRowHandle); }
-        public object GetRow(int rowHandle) { return GetDataRow(rowHandle); }
         public object GetRowCellValue(int rowHandle, GridColumn column) { return CellValue(GetDataRow(rowHandle), column); }
         public object GetRowCellValue(int rowHandle, string fieldName) { DataRow r = GetDataRow(rowHandle); return r != null && r.Table.Columns.Contains(fieldName) ? r[fieldName] : null; }
-        public object GetFocusedRowCellValue(string fieldName) { return GetRowCellValue(FocusedRowHandle, fieldName); }
         public void SetRowCellValue(int rowHandle, GridColumn column, object value) { SetCellValue(rowHandle, column, value); }
         public void SetRowCellValue(int rowHandle, string fieldName, object value) { GridColumn c = Columns[fieldName]; if (c != null) SetCellValue(rowHandle, c, value); }
-        public void SetFocusedRowCellValue(string fieldName, object value) { SetRowCellValue(FocusedRowHandle, fieldName, value); }
         public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
 
         /// <summary>Writes an edited value into the DataRow, raising CellValueChanging first.</summary>
         internal void SetCellValue(int rowHandle, GridColumn c, object value)
@@ -438,10 +411,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal virtual List<GridColumn> VisibleColumnList() { return new List<GridColumn>(m_VisibleOrder); }
         public GridColumnReadOnlyCollection VisibleColumns { get { return new GridColumnReadOnlyCollection(VisibleColumnList()); } }
         public GridColumnReadOnlyCollection GroupedColumns { get { return new GridColumnReadOnlyCollection(m_GroupList.ToList()); } }
-        public GridColumnReadOnlyCollection SortedColumns { get { return new GridColumnReadOnlyCollection(m_SortList.ToList()); } }
         public int GroupCount { get { return m_GroupList.Count; } }
-        public void ClearSorting() { foreach (GridColumn c in m_SortList.ToList()) c.SortOrder = ColumnSortOrder.None; }
-        public void ClearGrouping() { foreach (GridColumn c in m_GroupList.ToList()) c.UnGroup(); }
 
         public void BestFitColumns()
         {
@@ -515,14 +485,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             return GridControl != null && GridControl.MainView == this && GridControl.CellSelected(rowHandle, column);
         }
 
-        public bool IsRowSelected(int rowHandle) { return GetSelectedRows().Contains(rowHandle); }
         public void SelectRow(int rowHandle) { GridControl?.SelectRowHandle(rowHandle, true); }
-        public void UnselectRow(int rowHandle) { GridControl?.SelectRowHandle(rowHandle, false); }
         public void ClearSelection() { GridControl?.SelectRowHandle(-1, false); }
         public void SelectAll() { GridControl?.SelectRowHandle(int.MaxValue, true); }
 
         public BaseEdit ActiveEditor { get { return m_Editor; } }
-        public bool IsEditing { get { return m_Editor != null; } }
         public override void ShowEditor() { GridControl?.ShowCellEditor(this, null); }
         public override void HideEditor() { GridControl?.HideCellEditor(this, false); }
         public override void CloseEditor() { GridControl?.HideCellEditor(this, true); }
@@ -546,8 +513,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         #region find panel and filter row
         public string FindFilterText { get { return m_Find; } set { m_Find = value ?? ""; OnDataChanged(); } }
         public void ApplyFindFilter(string text) { FindFilterText = text; }
-        public void ShowFindPanel() { OptionsFind.AlwaysVisible = true; }
-        public void HideFindPanel() { OptionsFind.AlwaysVisible = false; }
         internal void SetAutoFilter(GridColumn c, string text) { m_AutoFilter[c] = text ?? ""; OnDataChanged(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
         public void ClearColumnsFilter() { m_AutoFilter.Clear(); OnDataChanged(); }
         #endregion
@@ -555,11 +520,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         #region edit form and customization
         public bool IsEditFormVisible { get { return m_EditForm != null && m_EditForm.Visible; } }
         public void ShowEditForm() { if (OptionsBehavior.Editable && GetFocusedDataRow() != null) GridForms.ShowEditForm(this); }
-        public void HideEditForm() { m_EditForm?.Close(); }
         public Form CustomizationForm { get { return m_Customization != null && !m_Customization.IsDisposed ? m_Customization : null; } }
         public void ShowCustomization() { GridForms.ShowCustomization(this); }
-        public void HideCustomization() { m_Customization?.Close(); }
-        public void ColumnsCustomization() { ShowCustomization(); }
         #endregion
 
         #region layout

@@ -107,7 +107,7 @@ namespace PublicLib.Tests
             Assert.True(child.isChanged());
             Key(child, Keys.Control | Keys.S);
             Assert.False(child.isChanged());
-            Key(child, Keys.Control | Keys.F4);
+            Assert.Null(Dialogs.Answer("No", () => Key(child, Keys.Control | Keys.F4)));
             Assert.True(child.IsDisposed);
         }
 
