@@ -70,7 +70,7 @@ namespace PublicLib
                 OpenFileDialog dlg = new OpenFileDialog();
                 dlg.Title = "파일열기";
                 dlg.Filter = "미리보기 파일|*.prnx";
-                if (dlg.ShowDialog() != DialogResult.OK) return;
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
 
                 this.documentViewer_Preview.PrintingSystem.LoadDocument(dlg.FileName);
             };
@@ -81,7 +81,7 @@ namespace PublicLib
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Title = "파일저장";
                 dlg.Filter = "미리보기 파일|*.prnx";
-                if (dlg.ShowDialog() != DialogResult.OK) return;
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
 
                 this.documentViewer_Preview.PrintingSystem.SaveDocument(dlg.FileName);
             };
@@ -122,7 +122,7 @@ namespace PublicLib
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Title = "PDF 저장";
                 dlg.Filter = "PDF 파일|*.pdf";
-                if (dlg.ShowDialog() != DialogResult.OK) return;
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
 
                 XtraReport reportTest = this.documentViewer_Preview.DocumentSource as XtraReport;
                 reportTest.ExportToPdf(dlg.FileName);
@@ -142,7 +142,7 @@ namespace PublicLib
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Title = "엑셀 저장";
                 dlg.Filter = "Excel 파일|*.xlsx";
-                if (dlg.ShowDialog() != DialogResult.OK) return;
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
 
                 XtraReport reportTest = this.documentViewer_Preview.DocumentSource as XtraReport;
                 reportTest.ExportToXlsx(dlg.FileName);
