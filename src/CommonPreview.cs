@@ -257,7 +257,7 @@ namespace PublicLib
                     SmtpSocketClient client = new SmtpSocketClient();
                     client.Host = ServerIP;
                     client.Port = iServerPort;
-                    client.SslType = SslMode.None;
+                    client.SslType = SslMode.Tls;
                     client.User = Id;
                     client.Password = Pass;
                     client.AuthenticationMode = AuthenticationType.Base64;

@@ -5,8 +5,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -206,24 +208,49 @@ namespace PublicLib.Tests
             ConstClass._DATA = t;
         }
 
-        // A minimal SMTP server for one message: returns the whole conversation as the client wrote it.
-        static Thread SmtpServer(TcpListener listener, StringBuilder received)
+        // A certificate for the test server, made by openssl (pkcs12 with SHA1/3DES, which Mono reads).
+        static X509Certificate2 TestCertificate()
+        {
+            string key = Fresh("smtp.key"), crt = Fresh("smtp.crt"), pfx = Fresh("smtp.pfx");
+            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 1 -subj /CN=127.0.0.1 -keyout \"" + key + "\" -out \"" + crt + "\"");
+            Run("openssl", "pkcs12 -export -passout pass: -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1 -inkey \"" + key + "\" -in \"" + crt + "\" -out \"" + pfx + "\"");
+            return new X509Certificate2(pfx, "");
+        }
+
+        // A minimal SMTP server for one message that offers STARTTLS, and AUTH LOGIN once encrypted: returns the
+        // whole conversation as the client wrote it, with a "-- TLS --" line where the connection became encrypted.
+        static Thread SmtpServer(TcpListener listener, StringBuilder received, X509Certificate2 certificate)
         {
             var t = new Thread(() =>
             {
                 using (TcpClient c = listener.AcceptTcpClient())
-                using (var r = new StreamReader(c.GetStream(), Encoding.ASCII))
-                using (var w = new StreamWriter(c.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
                 {
+                    Stream s = c.GetStream();
+                    var r = new StreamReader(s, Encoding.ASCII);
+                    var w = new StreamWriter(s, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
                     w.WriteLine("220 test ESMTP");
                     string line;
-                    bool data = false;
+                    bool data = false, tls = false;
                     while ((line = r.ReadLine()) != null)
                     {
                         lock (received) received.AppendLine(line);
                         if (data) { if (line == ".") { data = false; w.WriteLine("250 queued"); } continue; }
                         string cmd = line.Length >= 4 ? line.Substring(0, 4).ToUpperInvariant() : line;
-                        if (cmd == "DATA") { data = true; w.WriteLine("354 go ahead"); }
+                        if (cmd == "EHLO") { w.WriteLine("250-test"); w.WriteLine(tls ? "250 AUTH LOGIN" : "250 STARTTLS"); }
+                        else if (cmd == "STAR" && !tls)
+                        {
+                            w.WriteLine("220 ready");
+                            var ssl = new SslStream(s);
+                            ssl.AuthenticateAsServer(certificate);
+                            tls = true;
+                            lock (received) received.AppendLine("-- TLS --");
+                            r = new StreamReader(ssl, Encoding.ASCII);
+                            w = new StreamWriter(ssl, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
+                        }
+                        else if (cmd == "AUTH") w.WriteLine("334 VXNlcm5hbWU6");
+                        else if (line == "bWFpbGVy") w.WriteLine("334 UGFzc3dvcmQ6");           // "mailer"
+                        else if (line == "c2VjcmV0") w.WriteLine("235 ok");                     // "secret"
+                        else if (cmd == "DATA") { data = true; w.WriteLine("354 go ahead"); }
                         else if (cmd == "QUIT") { w.WriteLine("221 bye"); break; }
                         else w.WriteLine("250 ok");
                     }
@@ -251,20 +278,29 @@ namespace PublicLib.Tests
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var received = new StringBuilder();
-            Thread server = SmtpServer(listener, received);
+            X509Certificate2 certificate = TestCertificate();
+            Thread server = SmtpServer(listener, received, certificate);
             SmtpSettings(((IPEndPoint)listener.LocalEndpoint).Port);
-            Ui(() =>
+            ServicePointManager.ServerCertificateValidationCallback = (s, c, chain, errors) => c.GetCertHashString() == certificate.Thumbprint;
+            try
             {
-                CommonPreview preview = ReportPreview("Monthly report", true, false);
-                preview.Show();
-                var script = new Script().Then("메일 발송", FillMail).Answer("메일", DialogResult.OK);
-                PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
-                Assert.Equal(Cursors.Arrow, preview.Cursor);
-                preview.Close();
-            });
+                Ui(() =>
+                {
+                    CommonPreview preview = ReportPreview("Monthly report", true, false);
+                    preview.Show();
+                    var script = new Script().Then("메일 발송", FillMail).Answer("메일", DialogResult.OK);
+                    PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
+                    Assert.Equal(Cursors.Arrow, preview.Cursor);
+                    preview.Close();
+                });
+            }
+            finally { ServicePointManager.ServerCertificateValidationCallback = null; }
             Assert.True(server.Join(10000));
             listener.Stop();
             string all = received.ToString();
+            string plain = all.Substring(0, Math.Max(0, all.IndexOf("-- TLS --")));
+            Assert.Contains("STARTTLS", plain);                    // 계정은 암호화된 뒤에만 보낸다
+            Assert.Contains("c2VjcmV0", all.Substring(plain.Length));
             Assert.Contains("RCPT TO:<first@example.com>", all);
             Assert.Contains("RCPT TO:<second@example.com>", all);
             Assert.Contains(all.Split('\n'), l => l.StartsWith("Subject:") && l.Contains("Monthly"));
