@@ -479,7 +479,7 @@ namespace PublicLib
             filepath += menuFile + ".dll";
             if (System.IO.File.Exists(filepath))
             {
-                System.IO.FileStream fs = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
+                System.IO.FileStream fs = new System.IO.FileStream(filepath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 byte[] bytes = new byte[fs.Length];
 

@@ -67,7 +67,8 @@ namespace PublicLib.Tests
             m_Host.saveLayout("H1Sample", "SampleForm", "gridView_MAIN", System.Text.Encoding.UTF8.GetString(ms.ToArray()));
             child.Close();
 
-            child = Open("arg");
+            using (new FileStream(ConstClass._RUN_PATH + "H1Sample.dll", FileMode.Open, FileAccess.Read, FileShare.Read))   // 다른 곳이 읽고 있는 DLL
+                child = Open("arg");
             Assert.Same(m_Host, child.MdiParent);
             Assert.Equal(FormWindowState.Maximized, child.WindowState);
             Assert.Equal("SampleForm", child.Name);
