@@ -203,7 +203,7 @@ namespace PublicLib
 
                     // 메일 발송
                     MimeMailMessage theMessage = new MimeMailMessage();
-                    theMessage.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(eMailForm.textEdit_Subject.Text.Trim(), Encoding.UTF8, "text/html"));
+                    theMessage.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(eMailForm.memoEdit_Contents.Text.Trim(), Encoding.UTF8, "text/html"));
                     theMessage.IsBodyHtml = false;
                     theMessage.Body = eMailForm.memoEdit_Contents.Text.Trim();
 

@@ -304,6 +304,8 @@ namespace PublicLib.Tests
             Assert.Contains("RCPT TO:<first@example.com>", all);
             Assert.Contains("RCPT TO:<second@example.com>", all);
             Assert.Contains(all.Split('\n'), l => l.StartsWith("Subject:") && l.Contains("Monthly"));
+            string html = all.Substring(all.IndexOf("text/html"));
+            Assert.Contains("=EC=B2=A8=EB=B6=80", html.Substring(0, html.IndexOf("--boundary")));   // HTML 본문도 내용("첨부...")
             Assert.Contains("application/pdf", all);
             Assert.Contains("JVBERi", all);                        // base64 of "%PDF"
         }
