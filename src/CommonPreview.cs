@@ -91,7 +91,8 @@ namespace PublicLib
             {
                 if (this.documentViewer_Preview.DocumentSource == null) return;
                 XtraReport reportTest = this.documentViewer_Preview.DocumentSource as XtraReport;
-                reportTest.Print();
+                if (reportTest != null) reportTest.Print();
+                else this.documentViewer_Preview.PrintingSystem.Print();         // showPreview의 그리드 문서
             };
 
             // 프린터설정
@@ -99,7 +100,8 @@ namespace PublicLib
             {
                 if (this.documentViewer_Preview.DocumentSource == null) return;
                 XtraReport reportTest = this.documentViewer_Preview.DocumentSource as XtraReport;
-                reportTest.ShowPageSetupDialog();                
+                if (reportTest != null) reportTest.ShowPageSetupDialog();
+                else this.documentViewer_Preview.PrintingSystem.PageSetup();
             };
 
             // 확대
@@ -145,7 +147,8 @@ namespace PublicLib
                 if (dlg.ShowDialog(this) != DialogResult.OK) return;
 
                 XtraReport reportTest = this.documentViewer_Preview.DocumentSource as XtraReport;
-                reportTest.ExportToXlsx(dlg.FileName);
+                if (reportTest != null) reportTest.ExportToXlsx(dlg.FileName);
+                else this.documentViewer_Preview.PrintingSystem.ExportToXlsx(dlg.FileName);
 
                 DialogResult result = MessageBox.Show("엑셀 파일을 확인하시겠습니까?", "파일실행", MessageBoxButtons.YesNo);
                 if (result == DialogResult.Yes)

@@ -323,6 +323,31 @@ namespace DevExpress.XtraPrinting
 
         public void SaveDocument(string path) { m_Document.ToXml().Save(path); }
         public void LoadDocument(string path) { Document = StandInDocument.FromXml(XElement.Load(path)); }
+
+        /// <summary>No printer here: writes the pages as a PDF, as XtraReport.Print does.</summary>
+        public void Print() { PdfCanvas.Write(m_Document, DevExpress.XtraReports.UI.XtraReport.PrintPath(m_Document.Header[1])); }
+
+        /// <summary>The page setup dialog; the document takes the paper and orientation chosen.</summary>
+        public bool PageSetup()
+        {
+            PaperKind paper = m_Document.Paper;
+            bool landscape = m_Document.Landscape;
+            if (!DevExpress.XtraReports.UI.XtraReport.PageSetupDialog(ref paper, ref landscape)) return false;
+            m_Document.Paper = paper;
+            m_Document.Landscape = landscape;
+            Document = m_Document;
+            return true;
+        }
+
+        /// <summary>The header title, the column captions and the rows as shown, in a real .xlsx.</summary>
+        public void ExportToXlsx(string path)
+        {
+            var rows = new List<object[]>();
+            if (!string.IsNullOrEmpty(m_Document.Header[1])) rows.Add(new object[] { m_Document.Header[1] });
+            rows.Add(m_Document.Columns.ToArray<object>());
+            rows.AddRange(m_Document.Rows.Select(r => r.ToArray<object>()));
+            XlsxWriter.Write(path, rows);
+        }
     }
 
     public class PrintableComponentLink
@@ -382,6 +407,7 @@ namespace DevExpress.XtraPrinting.Preview
                 m_PrintingSystem = value;
                 if (m_PrintingSystem != null) m_PrintingSystem.DocumentChanged += OnDocumentChanged;
                 OnDocumentChanged(this, EventArgs.Empty);
+                m_Source = value;           // a printing system set here is the document source
             }
         }
 
@@ -391,12 +417,12 @@ namespace DevExpress.XtraPrinting.Preview
             get { return m_Source; }
             set
             {
-                m_Source = value;
                 if (value is DevExpress.XtraReports.UI.XtraReport report)
                 {
                     report.BuildDocument();
                     PrintingSystem = report.PrintingSystem;
                 }
+                m_Source = value;
             }
         }
 
@@ -494,18 +520,30 @@ namespace DevExpress.XtraReports.UI
         }
 
         /// <summary>No printer here: writes the pages as a PDF into PUBLICLIB_PRINT_DIR, else &lt;temp&gt;/PublicLib-print.</summary>
-        public void Print()
+        public void Print() { ExportToPdf(PrintPath(DisplayName)); }
+
+        internal static string PrintPath(string title)
         {
             string dir = Environment.GetEnvironmentVariable("PUBLICLIB_PRINT_DIR");
             if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "PublicLib-print");
-            string name = string.Concat((string.IsNullOrEmpty(DisplayName) ? "report" : DisplayName).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
+            string name = string.Concat((string.IsNullOrEmpty(title) ? "report" : title).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
             string path = Path.Combine(dir, name + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmssfff") + ".pdf");
-            ExportToPdf(path);
             Console.WriteLine("Printed to " + path);
+            return path;
         }
 
         /// <summary>A small page setup dialog (paper, orientation); the document and later output follow it.</summary>
         public void ShowPageSetupDialog()
+        {
+            PaperKind paper = PaperKind;
+            bool landscape = Landscape;
+            if (!PageSetupDialog(ref paper, ref landscape)) return;
+            PaperKind = paper;
+            Landscape = landscape;
+            BuildDocument();
+        }
+
+        internal static bool PageSetupDialog(ref PaperKind paperKind, ref bool isLandscape)
         {
             using (var form = new Form { Text = "Page Setup", FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false,
                                          StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 150), ShowInTaskbar = false })
@@ -513,19 +551,19 @@ namespace DevExpress.XtraReports.UI
                 RadioButton Radio(Control parent, string text, int y, bool on) { var r = new RadioButton { Text = text, Location = new Point(10, y), AutoSize = true, Checked = on }; parent.Controls.Add(r); return r; }
                 var paper = new GroupBox { Text = "Paper", Location = new Point(10, 8), Size = new Size(135, 80) };
                 var orient = new GroupBox { Text = "Orientation", Location = new Point(155, 8), Size = new Size(135, 80) };
-                RadioButton a4 = Radio(paper, "A4", 22, PaperKind != PaperKind.Letter);
-                RadioButton letter = Radio(paper, "Letter", 48, PaperKind == PaperKind.Letter);
-                Radio(orient, "Portrait", 22, !Landscape);
-                RadioButton landscape = Radio(orient, "Landscape", 48, Landscape);
+                Radio(paper, "A4", 22, paperKind != PaperKind.Letter);
+                RadioButton letter = Radio(paper, "Letter", 48, paperKind == PaperKind.Letter);
+                Radio(orient, "Portrait", 22, !isLandscape);
+                RadioButton landscape = Radio(orient, "Landscape", 48, isLandscape);
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(130, 110), Size = new Size(75, 28) };
                 var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(215, 110), Size = new Size(75, 28) };
                 form.Controls.AddRange(new Control[] { paper, orient, ok, cancel });
                 form.AcceptButton = ok;
                 form.CancelButton = cancel;
-                if (form.ShowDialog() != DialogResult.OK) return;
-                PaperKind = letter.Checked ? PaperKind.Letter : PaperKind.A4;
-                Landscape = landscape.Checked;
-                BuildDocument();
+                if (form.ShowDialog() != DialogResult.OK) return false;
+                paperKind = letter.Checked ? PaperKind.Letter : PaperKind.A4;
+                isLandscape = landscape.Checked;
+                return true;
             }
         }
     }

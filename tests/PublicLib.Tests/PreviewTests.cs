@@ -115,7 +115,9 @@ namespace PublicLib.Tests
         [Fact]
         public void ShowPreviewOfGridSavesAndLoadsPrnx()
         {
-            string prnx = Fresh("grid.prnx");
+            string prnx = Fresh("grid.prnx"), xlsx = Fresh("grid.xlsx"), printDir = Path.Combine(Dir, "gridprint");
+            if (Directory.Exists(printDir)) Directory.Delete(printDir, true);
+            Environment.SetEnvironmentVariable("PUBLICLIB_PRINT_DIR", printDir);
             Ui(() =>
             {
                 var host = new Form();
@@ -131,9 +133,11 @@ namespace PublicLib.Tests
                 {
                     Click(f, "simpleButton_ZoomIn");
                     zoom = Field<DocumentViewer>(f, "documentViewer_Preview").Zoom;
+                    Click(f, "simpleButton_Print");                   // 인쇄와 엑셀도 그리드 문서로
+                    Click(f, "simpleButton_Excel");
                     Click(f, "simpleButton_Save");
                     Click(f, "simpleButton_Close");
-                }).SaveAs("파일저장", prnx);
+                }).SaveAs("엑셀 저장", xlsx).Answer("파일실행", DialogResult.No).SaveAs("파일저장", prnx);
                 CommonPreview.showPreview(grid, "거래처 현황", true);
                 script.WaitDone();
                 Assert.True(zoom > 1f);
@@ -145,6 +149,8 @@ namespace PublicLib.Tests
             Assert.Contains("<column width=\"", xml);
             Assert.Contains("<cell>푸른물산</cell>", xml);
             Assert.DoesNotContain("금액", xml);
+            Assert.Contains("푸른물산", Run("pdftotext", "\"" + Directory.GetFiles(printDir, "*.pdf").Single() + "\" -"));
+            Assert.Contains("푸른물산", Run("unzip", "-p \"" + xlsx + "\" xl/worksheets/sheet1.xml"));
 
             var ps = new PrintingSystem();
             ps.LoadDocument(prnx);
