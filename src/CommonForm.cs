@@ -273,7 +273,7 @@ namespace PublicLib
    this.m_FooterMax,
    this.m_FooterMin,
    this.m_FooterCount ,
-   this.m_FooterMin,
+   this.m_FooterAvg,
    this.m_FooterNone,
    this.m_ExcelSave});
 

@@ -348,6 +348,7 @@ namespace PublicLib.Tests
             Assert.Equal("MAX=10", footer("QTY"));
             Assert.True(RightClick(Main, Hit.Footer, "QTY")[m_Form.m_FooterMax].Checked);
             RightClick(Main, Hit.Footer, "AMOUNT");
+            Assert.Contains(m_Form.m_FooterAvg, m_Form.m_BarManager.Items);       // 평균 항목도 관리자에 등록
             Run(m_Form.m_FooterAvg);
             Assert.Equal("AVG=1,876.75", footer("AMOUNT"));
             View.ApplyFindFilter("연필");
