@@ -356,7 +356,7 @@ namespace PublicLib
             // m_Split
             // 
             this.m_Split.Caption = "화면분리";
-            m_SplitVert.Tag = "COMMON_BAR_ITEM_SPLIT";      
+            m_Split.Tag = "COMMON_BAR_ITEM_SPLIT";      
             this.m_Split.Id = 2;
             this.m_Split.ItemLinks.Add(this.m_SplitHorz);
             this.m_Split.ItemLinks.Add(this.m_SplitVert);
