@@ -248,7 +248,7 @@ namespace PublicLib
                     XmlReader xmlFile = XmlReader.Create(reqUrl);
 
                     DataSet ds = new DataSet();
-                    ds.ReadXml(xmlFile);
+                    using (xmlFile) ds.ReadXml(xmlFile);
                     // The old result is unbound before the table count is checked, so a failed or
                     // empty search never leaves stale rows selectable.
                     gridControl_GRID.DataSource = null;
