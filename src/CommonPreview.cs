@@ -47,6 +47,8 @@ namespace PublicLib
 
             commonPreview.simpleButton_PDF.Visible = commonPreview.simpleButton_Mail.Visible  = false;
             commonPreview.ShowDialog();
+            commonPreview.Dispose();
+            pctl.PrintingSystem.Dispose();
         }
 
         public CommonPreview(string subject, bool mailYN, bool faxYN)
@@ -199,7 +201,7 @@ namespace PublicLib
                     var eMailForm = new EMailForm();
                     eMailForm.textEdit_Subject.Text = this.Text.Trim();
 
-                    if (eMailForm.ShowDialog() != DialogResult.Yes) return;
+                    if (eMailForm.ShowDialog() != DialogResult.Yes) { eMailForm.Dispose(); return; }
 
                     // 로딩시작                   
                     this.Cursor = Cursors.WaitCursor;
@@ -229,6 +231,7 @@ namespace PublicLib
                     {
                         theMessage.To.Add(new MimeMailAddress(eMailForm.listView_TO.Items[i].Text.Trim()));
                     }
+                    eMailForm.Dispose();
 
                     string attachFileName = ConstClass._TEMP_PATH + DateTime.Now.ToString("yyyyMMdd_HHmmssfff") + ".pdf";
 
@@ -267,6 +270,8 @@ namespace PublicLib
 
                     client.SendCompleted += (sendere, ee) =>
                     {
+                        theMessage.Dispose();                   // 첨부를 닫고 임시 PDF를 지운다
+                        System.IO.File.Delete(attachFileName);
                         this.Cursor = Cursors.Arrow;
                         if (ee.UserState != null) Console.Out.WriteLine(ee.UserState.ToString());
 
@@ -321,8 +326,8 @@ namespace PublicLib
         [DisplayName("H1 출력물 다중 발송여부"),
          Browsable(true),
          Category("H1 속성"),
-         DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
-         DefaultValue(true),
+         DesignerSerializationVisibility(DesignerSerializationVisibility.Visible),
+         DefaultValue(false),
          Description("페이지별로 발송할지 여부")]
         public bool H1MultiMainSeld
         {
