@@ -15,7 +15,7 @@ context.minimum_version = ssl.TLSVersion.TLSv1
 context.set_ciphers("DEFAULT:@SECLEVEL=0")
 
 def authenticate(server, session, envelope, mechanism, data):
-    return AuthResult(success=(data.login, data.password) == (user.encode(), password.encode()))
+    return AuthResult(success=(data.login, data.password) == (user.encode(), password.encode()), handled=False)
 
 controller = Controller(Debugging(sys.stdout), hostname=host, port=int(port), tls_context=context,
                         require_starttls=True, authenticator=authenticate)
