@@ -277,6 +277,20 @@ namespace PublicLib.Tests
             Click(mail, "simpleButton_YES");
         }
 
+        // Fills the mail dialog of a report preview, answers the message box with this caption, and checks the cursor is back.
+        static void SendMail(string subject, string messageCaption)
+        {
+            Ui(() =>
+            {
+                CommonPreview preview = ReportPreview(subject, true, false);
+                preview.Show();
+                var script = new Script().Then("메일 발송", FillMail).Answer(messageCaption, DialogResult.OK);
+                PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
+                Assert.Equal(Cursors.Arrow, preview.Cursor);
+                preview.Close();
+            });
+        }
+
         // 잡 29: 메일 — 받는 사람 둘, 제목, PDF 첨부가 SMTP로 가고 완료 메시지가 뜬다
         [Fact]
         public void MailButtonSendsReportAsPdf()
@@ -290,15 +304,7 @@ namespace PublicLib.Tests
             ServicePointManager.ServerCertificateValidationCallback = (s, c, chain, errors) => c.GetCertHashString() == certificate.Thumbprint;
             try
             {
-                Ui(() =>
-                {
-                    CommonPreview preview = ReportPreview("Monthly report", true, false);
-                    preview.Show();
-                    var script = new Script().Then("메일 발송", FillMail).Answer("메일", DialogResult.OK);
-                    PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
-                    Assert.Equal(Cursors.Arrow, preview.Cursor);
-                    preview.Close();
-                });
+                SendMail("Monthly report", "메일");
             }
             finally { ServicePointManager.ServerCertificateValidationCallback = null; }
             Assert.True(server.Join(10000));
@@ -325,15 +331,7 @@ namespace PublicLib.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             SmtpSettings(port);
-            Ui(() =>
-            {
-                CommonPreview preview = ReportPreview("Failing report", true, false);
-                preview.Show();
-                var script = new Script().Then("메일 발송", FillMail).Answer("Error", DialogResult.OK);
-                PostingTo(preview, () => { Click(preview, "simpleButton_Mail"); script.WaitDone(); });
-                Assert.Equal(Cursors.Arrow, preview.Cursor);
-                preview.Close();
-            });
+            SendMail("Failing report", "Error");
         }
 
         // 잡 30: 팩스는 묻고 Yes와 "FAX"를, 다중 발송 모드의 메일은 "EMAIL"을 돌려준다
